@@ -40,7 +40,7 @@ namespace DorneZa.Tests {
         public void AboutClosesWithOkAndCancelClosesConnect() {
             Forms.Run(() => {
                 Connect connect = Forms.ShowConnect();
-                Func<bool> aboutClosed = Forms.WhenOpen("About", about => Forms.Get<Button>(about, "bOk").PerformClick());
+                Func<bool> aboutClosed = Forms.WhenOpen(form => form is About, about => Forms.Get<Button>(about, "bOk").PerformClick());
                 Forms.Get<ToolStripMenuItem>(connect, "aboutToolStripMenuItem").PerformClick();
                 Assert.True(aboutClosed());
                 Forms.Get<Button>(connect, "bDefaults").PerformClick();

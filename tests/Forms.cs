@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
@@ -14,18 +15,59 @@ namespace DorneZa.Tests {
     /// Drives the program's forms under the display, as a user's clicks would
     /// </summary>
     static class Forms {
+        private static readonly BlockingCollection<Action> tests = new BlockingCollection<Action>();
+
         /// <summary>
-        /// Runs a test on a thread of its own, so Windows Forms owns its synchronization context
+        /// All tests share one UI thread, since Mono's Windows Forms marshals the workers'
+        /// reports to the first thread that used it. It has the synchronization context that
+        /// Application.Run gives the program.
         /// </summary>
-        public static void Run(Action test) {
-            ExceptionDispatchInfo failure = null;
+        static Forms() {
             Thread thread = new Thread(() => {
-                try { test(); } catch (Exception e) { failure = ExceptionDispatchInfo.Capture(e); }
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList()) form.Dispose();
-            });
+                foreach (Action test in tests.GetConsumingEnumerable()) test();
+            }) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
-            thread.Join();
+        }
+
+        public static void Run(Action test) {
+            ExceptionDispatchInfo failure = null;
+            using (ManualResetEventSlim done = new ManualResetEventSlim()) {
+                tests.Add(() => {
+                    try {
+                        if (!(SynchronizationContext.Current is WindowsFormsSynchronizationContext))
+                            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                        // A modal window that no test expects would block the run: one still open a
+                        // tick later is closed, and fails the test.
+                        string stray = null;
+                        Form seen = null;
+                        System.Windows.Forms.Timer watchdog = new System.Windows.Forms.Timer { Interval = 2500 };
+                        watchdog.Tick += (sender, e) => {
+                            Form modal = Open(form => form.Modal);
+                            if (modal != null && modal == seen) {
+                                stray = modal.Text + " " + modal.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(modal);
+                                modal.Close();
+                            }
+                            seen = modal;
+                        };
+                        watchdog.Start();
+                        try {
+                            test();
+                            Assert.True(stray == null, "unexpected window: " + stray);
+                        } finally {
+                            watchdog.Dispose();
+                            // Closing, as a user would, releases the console's port and workers
+                            foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList()) form.Close();
+                            Application.DoEvents();
+                        }
+                    } catch (Exception e) {
+                        failure = ExceptionDispatchInfo.Capture(e);
+                    } finally {
+                        done.Set();
+                    }
+                });
+                done.Wait();
+            }
             if (failure != null) failure.Throw();
         }
 
@@ -45,20 +87,20 @@ namespace DorneZa.Tests {
             }
         }
 
-        public static Form Open(string title) {
-            return Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Visible && form.Text.StartsWith(title));
+        public static Form Open(Func<Form, bool> match) {
+            return Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Visible && match(form));
         }
 
         /// <summary>
-        /// Acts on the modal window with the given title once it opens, from a timer that its
-        /// own message loop runs; the returned flag tells that it was handled
+        /// Acts on the matching modal window once it opens, from a timer that its own message
+        /// loop runs; the returned flag tells that it was handled
         /// </summary>
-        public static Func<bool> WhenOpen(string title, Action<Form> act) {
+        public static Func<bool> WhenOpen(Func<Form, bool> match, Action<Form> act) {
             bool handled = false;
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (sender, e) => {
-                Form form = Open(title);
-                if (form == null || !form.Modal) return;
+                Form form = Open(candidate => candidate.Modal && match(candidate));
+                if (form == null) return;
                 timer.Dispose();
                 handled = true;
                 act(form);
