@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO.Ports;
+using System.Linq;
 using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
@@ -129,6 +130,54 @@ namespace DorneZa.Tests {
                 Assert.True(shown());
                 Assert.Equal("Unable to connect on " + ModuleStandIn.Port, caption);
                 Assert.True(connect.Visible);
+            });
+        }
+
+        private static void OpenSettings(ControlInterface console, Action<Form> act) {
+            Func<bool> handled = Forms.WhenOpen(form => form is SerialSettings, act);
+            Forms.Get<ToolStripMenuItem>(console, "serialCommSettingsToolStripMenuItem").PerformClick();
+            Forms.WaitFor(handled, "the module settings");
+        }
+
+        [Fact]
+        public void ModuleSettingsAreSavedAndReadBack() {
+            using (new ModuleStandIn()) Forms.Run(() => {
+                ControlInterface console = OpenConsole(Forms.ShowConnect());
+                SwitchMode(console, "Data Mode");
+                OpenSettings(console, dialog => {
+                    Forms.Get<TextBox>(dialog, "tbName").Text = "Bench";
+                    Forms.Get<NumericUpDown>(dialog, "nudDataBits").Value = 7;
+                    Forms.Get<NumericUpDown>(dialog, "nudParity").Value = 2;
+                    Forms.Get<Button>(dialog, "bSave").PerformClick();
+                });
+                string name = null;
+                decimal[] values = null;
+                OpenSettings(console, dialog => {
+                    name = Forms.Get<TextBox>(dialog, "tbName").Text;
+                    values = new[] { "nudBaudRate", "nudDataBits", "nudStopBits", "nudParity", "nudFlowControl" }
+                        .Select(field => Forms.Get<NumericUpDown>(dialog, field).Value).ToArray();
+                    Forms.Get<Button>(dialog, "bCancel").PerformClick();
+                });
+                Assert.Equal("Bench", name);
+                // the stand-in's other values stay as they were
+                Assert.Equal(new decimal[] { 115200, 7, 1, 2, 1 }, values);
+            });
+        }
+
+        [Fact]
+        public void AnEmptyNameGetsTheModulesError() {
+            using (new ModuleStandIn()) Forms.Run(() => {
+                ControlInterface console = OpenConsole(Forms.ShowConnect());
+                SwitchMode(console, "Data Mode");
+                string error = null;
+                Func<bool> shown = Forms.WhenOpen(form => !(form is SerialSettings), box => { error = Forms.Get<string>(box, "msgbox_text"); box.Close(); });
+                OpenSettings(console, dialog => {
+                    Forms.Get<TextBox>(dialog, "tbName").Text = "";
+                    Forms.Get<Button>(dialog, "bSave").PerformClick();
+                });
+                Forms.WaitFor(shown, "the module's error");
+                Assert.StartsWith("Got Error From Module", error);
+                Assert.Contains("AT*AGLN=\"\",1", error);
             });
         }
     }
