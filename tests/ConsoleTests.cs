@@ -36,13 +36,21 @@ namespace DorneZa.Tests {
 
         private static void WaitForMessages(ControlInterface console, params string[] lines) {
             TextBox window = Forms.Get<TextBox>(console, "lMessageWindow");
-            Forms.WaitFor(() => Array.TrueForAll(lines, line => window.Text.Contains(line)), "\"" + string.Join("\", \"", lines) + "\" in " + window.Text);
+            Forms.WaitFor(() => Array.TrueForAll(lines, line => window.Text.Contains(line)), "\"" + string.Join("\", \"", lines) + "\"");
         }
 
         private static void SwitchMode(ControlInterface console, string nextLabel) {
             Button button = Forms.Get<Button>(console, "bSwitchMode");
             button.PerformClick();
             Forms.WaitFor(() => button.Enabled && button.Text == nextLabel, "the switch to " + nextLabel);
+        }
+
+        /// <summary>
+        /// Switches to I/O mode and waits for the module's first answers, both inputs low
+        /// </summary>
+        private static void EnterIoMode(ControlInterface console) {
+            SwitchMode(console, "Data Mode");
+            Forms.WaitFor(() => Lamp(console, "pbInput0") == red && Lamp(console, "pbInput1") == red, "both inputs low");
         }
 
         [Fact]
@@ -71,9 +79,8 @@ namespace DorneZa.Tests {
         public void InputLampsFollowTheOutputsInIoMode() {
             using (new ModuleStandIn()) Forms.Run(() => {
                 ControlInterface console = OpenConsole(Forms.ShowConnect());
-                SwitchMode(console, "Data Mode");
+                EnterIoMode(console);
                 Assert.True(Forms.Get<GroupBox>(console, "gbIoContainer").Enabled);
-                Forms.WaitFor(() => Lamp(console, "pbInput0") == red && Lamp(console, "pbInput1") == red, "both inputs low");
                 Forms.Get<CheckBox>(console, "cbOutput0").Checked = true;
                 Forms.WaitFor(() => Lamp(console, "pbInput0") == green, "input 0 high");
                 Assert.Equal(red, Lamp(console, "pbInput1"));
@@ -86,8 +93,7 @@ namespace DorneZa.Tests {
         public void DataModeReturnsFromIoMode() {
             using (new ModuleStandIn()) Forms.Run(() => {
                 ControlInterface console = OpenConsole(Forms.ShowConnect());
-                SwitchMode(console, "Data Mode");
-                Forms.WaitFor(() => Lamp(console, "pbInput0") == red, "the module's answer in I/O mode");
+                EnterIoMode(console);
                 SwitchMode(console, "I/O Mode");
                 Assert.True(Forms.Get<GroupBox>(console, "gbSerialContainer").Enabled);
                 Send(console, "again", false);
@@ -102,10 +108,7 @@ namespace DorneZa.Tests {
             using (new ModuleStandIn()) Forms.Run(() => {
                 Connect connect = Forms.ShowConnect();
                 ControlInterface console = OpenConsole(connect);
-                if (fromIoMode) {
-                    SwitchMode(console, "Data Mode");
-                    Forms.WaitFor(() => Lamp(console, "pbInput1") == red, "the module's answers in I/O mode");
-                }
+                if (fromIoMode) EnterIoMode(console);
                 SerialPort port = Forms.Get<SerialPort>(console, "connectedPort");
                 BackgroundWorker[] readers = { Forms.Get<BackgroundWorker>(console, "bwDatamodeReader"), Forms.Get<BackgroundWorker>(console, "bwAtModeReader") };
                 Forms.Get<Button>(console, "bDisconnect").PerformClick();
@@ -143,7 +146,7 @@ namespace DorneZa.Tests {
         public void ModuleSettingsAreSavedAndReadBack() {
             using (new ModuleStandIn()) Forms.Run(() => {
                 ControlInterface console = OpenConsole(Forms.ShowConnect());
-                SwitchMode(console, "Data Mode");
+                EnterIoMode(console);
                 OpenSettings(console, dialog => {
                     Forms.Get<TextBox>(dialog, "tbName").Text = "Bench";
                     Forms.Get<NumericUpDown>(dialog, "nudDataBits").Value = 7;
@@ -168,7 +171,7 @@ namespace DorneZa.Tests {
         public void AnEmptyNameGetsTheModulesError() {
             using (new ModuleStandIn()) Forms.Run(() => {
                 ControlInterface console = OpenConsole(Forms.ShowConnect());
-                SwitchMode(console, "Data Mode");
+                EnterIoMode(console);
                 string error = null;
                 Func<bool> shown = Forms.WhenOpen(form => !(form is SerialSettings), box => { error = Forms.Get<string>(box, "msgbox_text"); box.Close(); });
                 OpenSettings(console, dialog => {
