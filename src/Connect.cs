@@ -37,8 +37,9 @@ namespace DorneZa {
             cbComPort.Items.Clear();
             // WMI query over every serial port Windows knows of. The loop below reads each one's
             // Name property to pick out Bluetooth links.
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * from WIN32_SerialPort");
-            foreach (ManagementObject queryObj in searcher.Get()) {
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * from WIN32_SerialPort"))
+            using (ManagementObjectCollection serialPorts = searcher.Get())
+            foreach (ManagementObject queryObj in serialPorts) {
                 Console.WriteLine("New Com Port ...");
                 foreach (PropertyData prop in queryObj.Properties) {
                     if (prop.Name.Equals("Name") && prop.Value != null) {
@@ -51,6 +52,7 @@ namespace DorneZa {
                         }
                     }
                 }
+                queryObj.Dispose();
             }
             // With no Bluetooth port found, both controls are disabled so Connect cannot be
             // pressed against an empty list.

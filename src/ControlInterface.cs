@@ -682,6 +682,9 @@ namespace DorneZa
             AtSendMessage result = e.Result as AtSendMessage;
             if (result.isError)
             {
+                // Input polling stops after a failed write, so a dropped link does not raise an
+                // error box on every tick. The next switch to I/O mode starts it again.
+                tReadInputs.Enabled = false;
                 MessageBox.Show("Error Sending Command: \n" + result.message);
             }
 
@@ -706,13 +709,27 @@ namespace DorneZa
             {
                 // With a pending disconnect, AT*ADDM is written only when the module is in AT
                 // mode. Either way, the result reports DataMode so the completion handler can
-                // disconnect.
+                // disconnect, even when the write fails.
                 if (args.state == ConnectionState.ATMode)
                 {
-                    lock(connectedPort)
+                    try
                     {
-                        args.connection.Write("AT*ADDM\r");
-                        System.Threading.Thread.Sleep(1000);
+                        lock(connectedPort)
+                        {
+                            args.connection.Write("AT*ADDM\r");
+                            System.Threading.Thread.Sleep(1000);
+                        }
+                    }
+                    catch (Exception error)
+                    {
+                        // Without a pending disconnect, a failed write keeps AT mode, and the
+                        // completion handler shows the COM port error label.
+                        Console.WriteLine("Write Error " + error.ToString());
+                        if (!args.pendingDisconnect)
+                        {
+                            e.Result = args;
+                            return;
+                        }
                     }
                 }
                 args.state = ConnectionState.DataMode;
@@ -731,14 +748,14 @@ namespace DorneZa
                         System.Threading.Thread.Sleep(ESC_SEQUENCE_TIME);
                     }
 
-                    // The state changes only when the write succeeds. After a timeout the result
-                    // keeps the old state, and the completion handler shows the COM port error
-                    // label.
+                    // The state changes only when the write succeeds. After a timeout or another
+                    // write error the result keeps the old state, and the completion handler
+                    // shows the COM port error label.
                     args.state = ConnectionState.ATMode;
                 }
-                catch (TimeoutException toe)
+                catch (Exception error)
                 {
-                    Console.WriteLine("Write Timeout " + toe.ToString());
+                    Console.WriteLine("Write Error " + error.ToString());
                 }
             }
             e.Result = args;

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO.Ports;
 using System.Linq;
@@ -102,19 +103,41 @@ namespace DorneZa.Tests {
         }
 
         [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void DisconnectReturnsToConnect(bool fromIoMode) {
-            using (new ModuleStandIn()) Forms.Run(() => {
+        [InlineData(false, false)]
+        [InlineData(true, false)]
+        [InlineData(true, true)]
+        public void DisconnectReturnsToConnect(bool fromIoMode, bool linkDropped) {
+            using (ModuleStandIn module = new ModuleStandIn()) Forms.Run(() => {
                 Connect connect = Forms.ShowConnect();
                 ControlInterface console = OpenConsole(connect);
                 if (fromIoMode) EnterIoMode(console);
+                if (linkDropped) {
+                    // The module goes away. The user closes each error box until no more come.
+                    module.Dispose();
+                    int boxes = 0;
+                    string error = null;
+                    Stopwatch sinceLastBox = Stopwatch.StartNew();
+                    using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 }) {
+                        closer.Tick += (sender, e) => {
+                            Form box = Forms.Open(form => form.Modal);
+                            if (box == null) return;
+                            error = Forms.Get<string>(box, "msgbox_text");
+                            box.Close();
+                            boxes++;
+                            sinceLastBox.Restart();
+                        };
+                        closer.Start();
+                        Forms.WaitFor(() => boxes > 0 && sinceLastBox.ElapsedMilliseconds > 1500, "the error boxes to stop");
+                    }
+                    Assert.StartsWith("Error Sending Command", error);
+                }
                 SerialPort port = Forms.Get<SerialPort>(console, "connectedPort");
                 BackgroundWorker[] readers = { Forms.Get<BackgroundWorker>(console, "bwDatamodeReader"), Forms.Get<BackgroundWorker>(console, "bwAtModeReader") };
                 Forms.Get<Button>(console, "bDisconnect").PerformClick();
                 // A user reconnects only after the old console's readers have stopped
                 Forms.WaitFor(() => console.IsDisposed && connect.Visible && !Array.Exists(readers, reader => reader.IsBusy), "the Connect window");
                 Assert.False(port.IsOpen);
+                if (linkDropped) return;
                 // the module is left in data mode, so a new connection's text comes back
                 console = OpenConsole(connect);
                 Send(console, "after", false);
