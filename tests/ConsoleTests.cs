@@ -114,7 +114,6 @@ namespace DorneZa.Tests {
                 if (linkDropped) {
                     // The module goes away. The user closes each error box until no more come.
                     module.Dispose();
-                    int boxes = 0;
                     string error = null;
                     Stopwatch sinceLastBox = Stopwatch.StartNew();
                     using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 }) {
@@ -123,11 +122,10 @@ namespace DorneZa.Tests {
                             if (box == null) return;
                             error = Forms.Get<string>(box, "msgbox_text");
                             box.Close();
-                            boxes++;
                             sinceLastBox.Restart();
                         };
                         closer.Start();
-                        Forms.WaitFor(() => boxes > 0 && sinceLastBox.ElapsedMilliseconds > 1500, "the error boxes to stop");
+                        Forms.WaitFor(() => error != null && sinceLastBox.ElapsedMilliseconds > 1500, "the error boxes to stop");
                     }
                     Assert.StartsWith("Error Sending Command", error);
                 }
