@@ -13,7 +13,7 @@ namespace DorneZa {
     /// </summary>
     public class Connect : Form {
         private Button bConnect;
-        private Button bDefaults;
+        private Button bCancel;
         private MenuStrip menuStrip1;
         private ToolStripMenuItem aboutToolStripMenuItem;
         private Panel panel1;
@@ -76,7 +76,7 @@ namespace DorneZa {
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void bDefaults_Click(object sender, EventArgs e) {
+        private void bCancel_Click(object sender, EventArgs e) {
             this.Close();
         }
         /// <summary>
@@ -129,7 +129,7 @@ namespace DorneZa {
         private void InitializeComponent() {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(Connect));
             this.bConnect = new Button();
-            this.bDefaults = new Button();
+            this.bCancel = new Button();
             this.menuStrip1 = new MenuStrip();
             this.aboutToolStripMenuItem = new ToolStripMenuItem();
             this.panel1 = new Panel();
@@ -150,16 +150,16 @@ namespace DorneZa {
             this.bConnect.UseVisualStyleBackColor = true;
             this.bConnect.Click += new EventHandler(this.bConnect_Click);
             // 
-            // bDefaults
+            // bCancel
             // 
-            this.bDefaults.Location = new Point(311, 292);
-            this.bDefaults.Margin = new Padding(4);
-            this.bDefaults.Name = "bDefaults";
-            this.bDefaults.Size = new Size(123, 39);
-            this.bDefaults.TabIndex = 1;
-            this.bDefaults.Text = "Cancel";
-            this.bDefaults.UseVisualStyleBackColor = true;
-            this.bDefaults.Click += new EventHandler(this.bDefaults_Click);
+            this.bCancel.Location = new Point(311, 292);
+            this.bCancel.Margin = new Padding(4);
+            this.bCancel.Name = "bCancel";
+            this.bCancel.Size = new Size(123, 39);
+            this.bCancel.TabIndex = 1;
+            this.bCancel.Text = "Cancel";
+            this.bCancel.UseVisualStyleBackColor = true;
+            this.bCancel.Click += new EventHandler(this.bCancel_Click);
             // 
             // menuStrip1
             // 
@@ -216,7 +216,7 @@ namespace DorneZa {
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(594, 358);
             this.Controls.Add(this.panel1);
-            this.Controls.Add(this.bDefaults);
+            this.Controls.Add(this.bCancel);
             this.Controls.Add(this.bConnect);
             this.Controls.Add(this.menuStrip1);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;

@@ -43,7 +43,7 @@ namespace DorneZa.Tests {
                 Func<bool> aboutClosed = Forms.WhenOpen(form => form is About, about => Forms.Get<Button>(about, "bOk").PerformClick());
                 Forms.Get<ToolStripMenuItem>(connect, "aboutToolStripMenuItem").PerformClick();
                 Assert.True(aboutClosed());
-                Forms.Get<Button>(connect, "bDefaults").PerformClick();
+                Forms.Get<Button>(connect, "bCancel").PerformClick();
                 Assert.True(connect.IsDisposed);
             });
         }
