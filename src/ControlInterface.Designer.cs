@@ -30,7 +30,7 @@ namespace DorneZa
             this.pbInput0 = new System.Windows.Forms.PictureBox();
             this.pbInput1 = new System.Windows.Forms.PictureBox();
             this.gbSerialContainer = new System.Windows.Forms.GroupBox();
-            this.lMessageWindow = new System.Windows.Forms.TextBox();
+            this.tbMessageWindow = new System.Windows.Forms.TextBox();
             this.bSendSerial = new System.Windows.Forms.Button();
             this.tbSendSerial = new System.Windows.Forms.TextBox();
             this.bDisconnect = new System.Windows.Forms.Button();
@@ -185,7 +185,7 @@ namespace DorneZa
             // 
             // gbSerialContainer
             // 
-            this.gbSerialContainer.Controls.Add(this.lMessageWindow);
+            this.gbSerialContainer.Controls.Add(this.tbMessageWindow);
             this.gbSerialContainer.Controls.Add(this.bSendSerial);
             this.gbSerialContainer.Controls.Add(this.tbSendSerial);
             this.gbSerialContainer.Location = new System.Drawing.Point(16, 246);
@@ -197,17 +197,17 @@ namespace DorneZa
             this.gbSerialContainer.TabStop = false;
             this.gbSerialContainer.Text = "Serial Communication";
             // 
-            // lMessageWindow
+            // tbMessageWindow
             // 
-            this.lMessageWindow.BackColor = System.Drawing.Color.White;
-            this.lMessageWindow.Location = new System.Drawing.Point(19, 27);
-            this.lMessageWindow.Margin = new System.Windows.Forms.Padding(4);
-            this.lMessageWindow.Multiline = true;
-            this.lMessageWindow.Name = "lMessageWindow";
-            this.lMessageWindow.ReadOnly = true;
-            this.lMessageWindow.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-            this.lMessageWindow.Size = new System.Drawing.Size(475, 169);
-            this.lMessageWindow.TabIndex = 3;
+            this.tbMessageWindow.BackColor = System.Drawing.Color.White;
+            this.tbMessageWindow.Location = new System.Drawing.Point(19, 27);
+            this.tbMessageWindow.Margin = new System.Windows.Forms.Padding(4);
+            this.tbMessageWindow.Multiline = true;
+            this.tbMessageWindow.Name = "tbMessageWindow";
+            this.tbMessageWindow.ReadOnly = true;
+            this.tbMessageWindow.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
+            this.tbMessageWindow.Size = new System.Drawing.Size(475, 169);
+            this.tbMessageWindow.TabIndex = 3;
             // 
             // bSendSerial
             // 
@@ -349,7 +349,7 @@ namespace DorneZa
         private System.ComponentModel.BackgroundWorker bwSendAt;
         private System.Windows.Forms.Timer tReadInputs;
         private System.Windows.Forms.ToolStripMenuItem advancedToolStripMenuItem;
-        private System.Windows.Forms.TextBox lMessageWindow;
+        private System.Windows.Forms.TextBox tbMessageWindow;
         private System.Windows.Forms.ToolStripMenuItem serialCommSettingsToolStripMenuItem;
         private System.Windows.Forms.Label lComPortWriteError;
     }

@@ -542,13 +542,13 @@ namespace DorneZa
             SerialMessage result = e.Result as SerialMessage;
             if (result.success)
             {
-                lMessageWindow.AppendText("\n");
-                lMessageWindow.AppendText("Sent: " + result.message);
+                tbMessageWindow.AppendText("\n");
+                tbMessageWindow.AppendText("Sent: " + result.message);
                 lastTextWasSend = true;
             }
             else
             {
-                lMessageWindow.AppendText("\nUnable to send Message:\n\t" + result.message);
+                tbMessageWindow.AppendText("\nUnable to send Message:\n\t" + result.message);
             }
 
             // Queued text messages are sent one per completion, in the order they were typed.
@@ -566,10 +566,10 @@ namespace DorneZa
             // that is, after a send.
             if (lastTextWasSend)
             {
-                lMessageWindow.AppendText("\n");
-                lMessageWindow.AppendText("Received: ");
+                tbMessageWindow.AppendText("\n");
+                tbMessageWindow.AppendText("Received: ");
             }
-            lMessageWindow.AppendText(receivedMessage);
+            tbMessageWindow.AppendText(receivedMessage);
             lastTextWasSend = false;
         }
 

@@ -36,7 +36,7 @@ namespace DorneZa.Tests {
         }
 
         private static void WaitForMessages(ControlInterface console, params string[] lines) {
-            TextBox window = Forms.Get<TextBox>(console, "lMessageWindow");
+            TextBox window = Forms.Get<TextBox>(console, "tbMessageWindow");
             Forms.WaitFor(() => Array.TrueForAll(lines, line => window.Text.Contains(line)), "\"" + string.Join("\", \"", lines) + "\"");
         }
 
