@@ -342,7 +342,7 @@ namespace DorneZa
 
         private void bSendSerial_Click(object sender, EventArgs e)
         {
-            SerialMessage messageInfo = new SerialMessage(connectedPort, tbSendSerial.Text); ;
+            SerialMessage messageInfo = new SerialMessage(connectedPort, tbSendSerial.Text);
             if (appendNewLine == true)
             {
                 messageInfo.message += '\n';
@@ -439,7 +439,7 @@ namespace DorneZa
         {
             if (e.KeyChar == '\r') // What to do when enter is pressed while cursor is in send message box
             {
-                SerialMessage messageInfo = new SerialMessage(connectedPort, tbSendSerial.Text); ;
+                SerialMessage messageInfo = new SerialMessage(connectedPort, tbSendSerial.Text);
                 if (appendNewLine == true)
                 {
                     messageInfo.message += '\n';
